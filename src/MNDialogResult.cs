@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum MNDialogResult {YES, NO, RATED, REMIND, DECLINED, CLOSED}
