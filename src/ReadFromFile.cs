@@ -123,7 +123,7 @@ public class ReadFromFile : MonoBehaviour
 	{
 		// Moves the body down by half a unit for each title line. For example, a 2-line title puts
 		// the body at y = 2.
-		if (setTitleLineCount != titleLineCount)
+		if (setTitleLineCount != title.GetComponent<TextMeshController>().lineCount)
 		{
 			titleLineCount = title.GetComponent<TextMeshController>().lineCount;
 			setTitleLineCount = titleLineCount;
