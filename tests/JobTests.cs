@@ -204,7 +204,7 @@ public class JobTests
 	{
 		App app = new App();
 		app.Do("tap DUKBox");
-		List<string> asked = QuizRound.Play(app, 10);
+		List<string> asked = QuizRound.Play(app, 10, "tap Start");
 		Assert.Equal(16, asked.Distinct().Count());
 		Assert.Contains("Score \"10 / 16\"", app.Screen);
 		Assert.Contains("EndText \"Intelligent Intermediate\"", app.Screen);

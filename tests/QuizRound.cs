@@ -4,12 +4,12 @@ using Xunit;
 
 static class QuizRound
 {
-	/// <summary>Plays a round from the quiz title: the first `right` questions right, the rest wrong.</summary>
-	public static List<string> Play(App app, int right)
+	/// <summary>Plays a round begun with `start`: the first `right` questions right, the rest wrong.</summary>
+	public static List<string> Play(App app, int right, string start)
 	{
 		string[,] questions = (string[,])app.Field(app.Field("Quiz", "instance"), "qArray");
 		List<string> asked = new List<string>();
-		app.Do("tap Start");
+		app.Do(start);
 		for (Match q = Regex.Match(app.Screen, "QuestionText \"(.*)\" size"); q.Success; q = Regex.Match(app.Screen, "QuestionText \"(.*)\" size"))
 		{
 			asked.Add(q.Groups[1].Value);
