@@ -152,7 +152,7 @@ public static class Scenes
 	{
 		GameObject root = Make("Quiz", null, 0, 0, 0);
 		Quiz quiz = root.AddComponent<Quiz>();
-		quiz.titleText = Text("QuizTitle", root, -2.5f, 3.6f, 0, "Investing Quiz", 0.15f);
+		quiz.titleText = Text("QuizTitle", root, -2.5f, 3.6f, 0, "Quiz", 0.15f);
 		quiz.introImage = Shown("IntroImage", root, 0, 1.5f, 1);
 		quiz.startText = Box(Text("Start", root, 0, -1, 0, "Start", 0.12f), 2, 0.8f);
 		quiz.questionIcon = Box(Shown("QuestionIcon", root, 2.46f, -4.6f, -1), 0.6f, 0.6f);

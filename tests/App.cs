@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Loader;
@@ -126,15 +125,6 @@ sealed class App : TextReader
 		Type type = target as Type ?? (target is string ? Scripts.GetType((string)target) : target.GetType());
 		object instance = target is string ? null : target;
 		return type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance).GetValue(instance);
-	}
-	
-	/// <summary>The texts on the screen, in order.</summary>
-	public static List<string> Texts(string screen)
-	{
-		List<string> texts = new List<string>();
-		foreach (Match m in Regex.Matches(screen, "^  \\S.*? \"(.*?)\"(?: size|\\n)", RegexOptions.Multiline))
-			texts.Add(m.Groups[1].Value);
-		return texts;
 	}
 	
 	/// <summary>The screen line of the first visible object with this name, or null.</summary>

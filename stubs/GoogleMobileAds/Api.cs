@@ -1,7 +1,6 @@
 // Stand-in for the Google Mobile Ads plug-in's API (GoogleMobileAds.Api): an interstitial that is ready
 // as soon as it is loaded and prints when shown. No ad network is reached.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -13,11 +12,8 @@ namespace GoogleMobileAds.Api
 	{
 		public class Builder
 		{
-			private List<string> testDevices = new List<string>();
-			
 			public Builder AddTestDevice(string deviceId)
 			{
-				testDevices.Add(deviceId);
 				return this;
 			}
 			

@@ -17,7 +17,6 @@ namespace UnityEngine
 			public IEnumerator routine;
 			public float at;
 			public int afterFrame;
-			public WWW request;
 		}
 		
 		internal static List<GameObject> objects = new List<GameObject>();
@@ -90,7 +89,7 @@ namespace UnityEngine
 			{
 				if (p.owner.IsGone())
 					routines.Remove(p);
-				else if (frame > p.afterFrame && Time.time >= p.at && (p.request == null || p.request.isDone))
+				else if (frame > p.afterFrame && Time.time >= p.at)
 				{
 					routines.Remove(p);
 					Step(p);
@@ -137,7 +136,8 @@ namespace UnityEngine
 			return list;
 		}
 		
-		// Runs a coroutine to its next yield and says when it resumes.
+		// Runs a coroutine to its next yield. It resumes the next frame (a WWW has loaded by then), or once a
+		// WaitForSeconds has passed.
 		internal static void Step(Pending p)
 		{
 			bool more;
@@ -154,7 +154,6 @@ namespace UnityEngine
 				return;
 			p.afterFrame = frame;
 			p.at = 0f;
-			p.request = p.routine.Current as WWW;
 			WaitForSeconds wait = p.routine.Current as WaitForSeconds;
 			if (wait != null)
 				p.at = Time.time + wait.seconds;

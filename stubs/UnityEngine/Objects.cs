@@ -106,7 +106,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public bool activeSelf { get { return active; } }
 		
 		public bool activeInHierarchy
 		{

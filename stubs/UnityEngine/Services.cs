@@ -49,7 +49,8 @@ namespace UnityEngine
 		public static int height { get { return 1280; } }
 	}
 	
-	// The main camera: orthographic, 10 world units tall, centred on 0, looking along +z from z = -10.
+	// The main camera: orthographic, 10 world units tall, centred on 0, looking along +z from z = -10,
+	// so every ray runs along +z.
 	public class Camera
 	{
 		public static readonly Camera main = new Camera();
@@ -61,7 +62,7 @@ namespace UnityEngine
 		
 		public Ray ScreenPointToRay(Vector3 p)
 		{
-			return new Ray { origin = ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), direction = new Vector3(0, 0, 1) };
+			return new Ray { origin = ScreenToWorldPoint(new Vector3(p.x, p.y, 0)) };
 		}
 	}
 	
@@ -213,7 +214,6 @@ namespace UnityEngine
 	{
 		public string text;
 		public string error;
-		internal bool isDone = true;
 		
 		public WWW(string url)
 		{

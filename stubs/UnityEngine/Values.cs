@@ -62,7 +62,6 @@ namespace UnityEngine
 	public struct Ray
 	{
 		public Vector3 origin;
-		public Vector3 direction;
 	}
 	
 	public struct RaycastHit
