@@ -25,6 +25,7 @@ sealed class App : TextReader
 	private readonly Thread thread;
 	private Exception failure;
 	public string Screen;
+	public string Output { get { return output.ToString(); } }
 	
 	class Fresh : AssemblyLoadContext
 	{

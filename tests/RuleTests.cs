@@ -70,4 +70,18 @@ public class RuleTests
 		app.Do("tap SupportButton");
 		Assert.Equal(76, count.Invoke(files, null));
 	}
+	
+	[Fact]
+	public void EveryArticleThatAndFileListNamesShips()
+	{
+		App app = new App();
+		app.Do("tap IntroImage");
+		object files = app.Field("AndFileList", "instance");
+		object check = files.GetType().GetMethod("VerifyAllFilesExist", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(files, null);
+		int from = app.Output.Length;
+		files.GetType().GetMethod("StartCoroutine").Invoke(files, new[] { check });
+		string log = app.Output.Substring(from);
+		Assert.Equal(76, System.Text.RegularExpressions.Regex.Matches(log, "What is path\\? ").Count);
+		Assert.DoesNotContain("Incorrect value", log);
+	}
 }
