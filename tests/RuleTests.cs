@@ -84,4 +84,24 @@ public class RuleTests
 		Assert.Equal(76, System.Text.RegularExpressions.Regex.Matches(log, "What is path\\? ").Count);
 		Assert.DoesNotContain("Incorrect value", log);
 	}
+	
+	[Fact]
+	public void APriorityAnswerThatBlocksZeroStopsTheInterstitial()
+	{
+		string answer = System.IO.Path.Combine(System.AppContext.BaseDirectory, "web", "ads-config.example", "priority.php");
+		string shipped = System.IO.File.ReadAllText(answer);
+		System.IO.File.WriteAllText(answer, "block=0");
+		try
+		{
+			App app = new App();
+			Assert.Contains("[Message] This is priority number | 0", app.Output);
+			app.Do("tap IntroImage");
+			Assert.DoesNotContain("[Ad]", app.Do("tap Best Financial Advice"));
+			Assert.Contains("== ReaderMenu ==", app.Screen);
+		}
+		finally
+		{
+			System.IO.File.WriteAllText(answer, shipped);
+		}
+	}
 }

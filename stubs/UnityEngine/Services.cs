@@ -209,7 +209,8 @@ namespace UnityEngine
 	{
 	}
 	
-	// Reads file:// and jar:file:// URLs from disk; there is no network, so any other URL fails at once.
+	// Reads file:// and jar:file:// URLs from disk. There is no network: an http(s) URL is answered by the
+	// file web/HOST/PATH under the data folder where one exists, and any other URL fails at once.
 	public class WWW
 	{
 		public string text;
@@ -226,6 +227,12 @@ namespace UnityEngine
 			}
 			else if (url.StartsWith("file://"))
 				file = url.Substring(7);
+			else if (url.StartsWith("http://") || url.StartsWith("https://"))
+			{
+				string served = Application.dataPath + "/web/" + url.Substring(url.IndexOf("//") + 2);
+				if (File.Exists(served))
+					file = served;
+			}
 			
 			if (file == null)
 				error = "No network: " + url;
