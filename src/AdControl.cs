@@ -81,7 +81,7 @@ public class AdControl : MonoBehaviour {
 					if (convert < 0 || convert >= block.Length)
 						continue;
 					
-					MobileNativeMessage alert = new MobileNativeMessage ("This is priority number", convert.ToString ());
+					Debug.Log ("This is priority number " + convert.ToString ());
 					
 					block[convert] = true;
 				}

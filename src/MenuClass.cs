@@ -62,6 +62,7 @@ public class MenuClass : MonoBehaviour
 	
 	public void HideMenu()
 	{
+		CancelInvoke("DelayedActive");
 		menuActive = false;
 		for (int i = 0; i < transform.childCount; i++)
 		{ 

@@ -246,6 +246,8 @@ public class Quiz : MenuClass
 	public void ShowMenu()
 	{
 		base.ShowMenu();
+		// Stops an answer fade, so it can't call NextQuestion over the title screen.
+		StopAllCoroutines();
 		blackFade.SetActive(false);
 		questionBox.SetActive(false);
 		questionBoxText.SetActive(false);

@@ -99,7 +99,7 @@ public class StatVars : MonoBehaviour {
 	//Usually requires search to get at least 2 letters
 	public static int SearchThroughText(string catName, string fileString, string terms)
 	{
-		string formatted = string.Empty;
+		string formatted = System.IO.File.ReadAllText(fileString);
 		
 		terms = terms.ToLower(); //The search terms
 		formatted = formatted.ToLower(); //The focused article

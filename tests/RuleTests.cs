@@ -86,6 +86,15 @@ public class RuleTests
 	}
 	
 	[Fact]
+	public void ASearchCountsItsTermsInTheArticleTextWhateverTheCase()
+	{
+		App app = new App();
+		string article = System.IO.Path.Combine(System.AppContext.BaseDirectory, "StreamingAssets", "Text", "Bank", "Annuities.txt");
+		MethodInfo search = app.Scripts.GetType("StatVars").GetMethod("SearchThroughText");
+		Assert.Equal(5, search.Invoke(null, new object[] { "Bank", article, "An" }));
+	}
+	
+	[Fact]
 	public void APriorityAnswerThatBlocksZeroStopsTheInterstitial()
 	{
 		string answer = System.IO.Path.Combine(System.AppContext.BaseDirectory, "web", "ads-config.example", "priority.php");
@@ -94,7 +103,8 @@ public class RuleTests
 		try
 		{
 			App app = new App();
-			Assert.Contains("[Message] This is priority number | 0", app.Output);
+			Assert.Contains("[Log] This is priority number 0", app.Output);
+			Assert.DoesNotContain("[Message]", app.Output);
 			app.Do("tap IntroImage");
 			Assert.DoesNotContain("[Ad]", app.Do("tap Best Financial Advice"));
 			Assert.Contains("== ReaderMenu ==", app.Screen);

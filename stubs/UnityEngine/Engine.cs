@@ -79,21 +79,15 @@ namespace UnityEngine
 			{
 				if (p.owner.IsGone())
 					invokes.Remove(p);
-				else if (Time.time >= p.at)
-				{
-					invokes.Remove(p);
+				else if (Time.time >= p.at && invokes.Remove(p))
 					p.owner.Send(p.method);
-				}
 			}
 			foreach (Pending p in routines.ToArray())
 			{
 				if (p.owner.IsGone())
 					routines.Remove(p);
-				else if (frame > p.afterFrame && Time.time >= p.at)
-				{
-					routines.Remove(p);
+				else if (frame > p.afterFrame && Time.time >= p.at && routines.Remove(p))
 					Step(p);
-				}
 			}
 			Input.EndFrame();
 			ApplyDestroys();

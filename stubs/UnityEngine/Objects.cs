@@ -237,6 +237,16 @@ namespace UnityEngine
 			Engine.Step(p);
 		}
 		
+		public void CancelInvoke(string methodName)
+		{
+			Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName);
+		}
+		
+		public void StopAllCoroutines()
+		{
+			Engine.routines.RemoveAll(p => p.owner == this);
+		}
+		
 		internal override Component CopyTo(GameObject owner)
 		{
 			MonoBehaviour b = (MonoBehaviour)base.CopyTo(owner);
