@@ -363,19 +363,19 @@ public class Quiz : MenuClass
 	{
 		// Expects child 0 of each answer object to be its backing quad.
 		GameObject answerBack = hit.transform.GetChild(0).gameObject;
-		Color wrongBack = answerBack.renderer.material.color;
+		Color correctBack = answerBack.renderer.material.color;
 		
-		Color normBack = wrongBack;
+		Color normBack = correctBack;
 		
-		wrongBack.r = 0.5f;
-		wrongBack.b = 0.5f;
-		answerBack.renderer.material.color = wrongBack;
+		correctBack.r = 0.5f;
+		correctBack.b = 0.5f;
+		answerBack.renderer.material.color = correctBack;
 		
 		for (int i = 0; i < 20; i++)
 		{
-			wrongBack.r = wrongBack.r + 0.025f;
-			wrongBack.b = wrongBack.b + 0.025f;
-			answerBack.renderer.material.color = wrongBack;
+			correctBack.r = correctBack.r + 0.025f;
+			correctBack.b = correctBack.b + 0.025f;
+			answerBack.renderer.material.color = correctBack;
 			yield return new WaitForSeconds(Time.deltaTime);
 		}
 		answerBack.renderer.material.color = normBack;
@@ -390,19 +390,19 @@ public class Quiz : MenuClass
 	private IEnumerator FadeWrong(Transform hit)
 	{
 		GameObject answerBack = hit.transform.GetChild(0).gameObject;
-		Color correctBack = answerBack.renderer.material.color;
+		Color wrongBack = answerBack.renderer.material.color;
 		
-		Color normBack = correctBack;
+		Color normBack = wrongBack;
 		
-		correctBack.g = 0.5f;
-		correctBack.b = 0.5f;
-		answerBack.renderer.material.color = correctBack;
+		wrongBack.g = 0.5f;
+		wrongBack.b = 0.5f;
+		answerBack.renderer.material.color = wrongBack;
 		
 		for (int i = 0; i < 20; i++)
 		{
-			correctBack.g = correctBack.g + 0.025f;
-			correctBack.b = correctBack.b + 0.025f;
-			answerBack.renderer.material.color = correctBack;
+			wrongBack.g = wrongBack.g + 0.025f;
+			wrongBack.b = wrongBack.b + 0.025f;
+			answerBack.renderer.material.color = wrongBack;
 			yield return new WaitForSeconds(Time.deltaTime);
 		}
 		answerBack.renderer.material.color = normBack;
