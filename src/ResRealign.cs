@@ -21,13 +21,11 @@ public class ResRealign : MonoBehaviour {
 		CheckResolution();
 		
 		
-		int cBackSurfaceRadius = Mathf.RoundToInt(47*ratio);
+		int baseWidth = Mathf.RoundToInt(47*ratio);
 		
 		float widthLost = ratio-0.56f;
 		
-		catWidth = Convert.ToInt16(cBackSurfaceRadius-
-			Convert.ToInt16(widthLost*12)
-		);
+		catWidth = baseWidth-Convert.ToInt16(widthLost*12);
 	}
 	
 	private void Start()
@@ -46,8 +44,6 @@ public class ResRealign : MonoBehaviour {
 	
 	public static void AlignBorderObjects()
 	{
-		Vector3 tTarget = Vector3.zero;
-		
 		if(readerBackButton)
 		{
 			if(ratio > 0.5f && ratio < 0.64f)
