@@ -134,9 +134,9 @@ public class AndFileList : MonoBehaviour {
 				
 				Debug.Log ("What is path? " + path);
 				
-				bool ass = File.Exists (path);
+				bool fileExists = File.Exists (path);
 				
-				if (!ass)
+				if (!fileExists)
 					Debug.LogError ("Incorrect value");
 			}
 		}
