@@ -288,10 +288,10 @@ public class Category : MenuClass
 			
 			string nameText = list[x];
 			
-			int specifier = nameText.LastIndexOf('\\');
+			int slashPos = nameText.LastIndexOf('\\');
 			// Drops the path up to the last backslash and the final four characters. For example,
 			// "A\\Title.txt" becomes "Title".
-			nameText = nameText.Substring(specifier + 1, nameText.Length - specifier - 5 );
+			nameText = nameText.Substring(slashPos + 1, nameText.Length - slashPos - 5 );
 			
 			//Two line titles - if out of bounds of the category focus box, then split into two text objects
 			string nameTextOne = string.Empty;
@@ -524,9 +524,8 @@ public class Category : MenuClass
 		ClearList();
 		titleText.GetComponent<TextMesh>().text = terms;
 		
-		string[] tempCategories = new string[categories.Length];
 		// The copy is marked instead, so locked categories stay in the categories array.
-		tempCategories = (string[])categories.Clone();
+		string[] tempCategories = (string[])categories.Clone();
 		
 		//add exception to lock categories
 		if(!StatVars.ReturnHasSupported())
