@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Prime31;
 
-using UnityEngine.SocialPlatforms;
-
 /// <summary>
 /// Locked-content screen: shows sample texts and starts the unlock purchase with Google Play or
 /// Amazon billing.

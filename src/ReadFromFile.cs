@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using UnityEngine.SocialPlatforms;
-
 /// <summary>
 /// Loads the chosen article's text file, shows it under its title, and may offer the upgrade once
 /// after a set number of articles.

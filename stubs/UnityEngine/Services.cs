@@ -256,11 +256,3 @@ namespace UnityEngine
 		}
 	}
 }
-
-namespace UnityEngine.SocialPlatforms
-{
-	// Nothing of this namespace is called; the type only makes the namespace exist.
-	internal class Empty
-	{
-	}
-}
