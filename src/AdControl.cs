@@ -32,8 +32,6 @@ public class AdControl : MonoBehaviour {
 	#region Rest Kit
 	public WWW POST (string url) {
 		
-		WWWForm form = new WWWForm();
-		
 		WWW www = new WWW (url);
 		StartCoroutine(WaitForRequest(www));
 		

@@ -205,10 +205,6 @@ namespace UnityEngine
 		}
 	}
 	
-	public class WWWForm
-	{
-	}
-	
 	// Reads file:// and jar:file:// URLs from disk. There is no network: an http(s) URL is answered by the
 	// file web/HOST/PATH under the data folder where one exists, and any other URL fails at once.
 	public class WWW
