@@ -312,9 +312,7 @@ public class Category : MenuClass
 			{
 				// The second line is capped at categoryWidth characters, e.g. 27 characters plus
 				// "..." for a width of 30.
-				string temper = nameTextOne.Substring(0, categoryWidth - 3);
-				temper += "...";
-				nameTextOne = temper;
+				nameTextOne = nameTextOne.Substring(0, categoryWidth - 3) + "...";
 			}
 			
 			temp.transform.parent = fieldContainer.transform;
